@@ -32,13 +32,16 @@ namespace SmartSpaceUI.Controller
             {
                 // A non-empty language value under this key overrides the language argument. Any
                 // failure while reading it leaves the argument in use.
-                RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Software\Nordeno\MagicsV");
-                if (key != null)
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Software\Nordeno\MagicsV"))
                 {
-                    string regLanguage = (string)key.GetValue("language");
-                    if (!string.IsNullOrEmpty(regLanguage))
+                    if (key != null)
                     {
-                        language = regLanguage;
+                        string regLanguage = (string)key.GetValue("language");
+                        if (!string.IsNullOrEmpty(regLanguage))
+                        {
+                            // An invalid culture name throws here, so the argument stays in use.
+                            language = new CultureInfo(regLanguage).Name;
+                        }
                     }
                 }
             }

@@ -82,13 +82,13 @@ namespace SmartSpaceUI.ViewModel
 
                 if (name == "Name")
                 {
-                    if (Name.Length == 0)
+                    if (string.IsNullOrEmpty(Name))
                     {
                         result = "Specify a profile name";
                     }
                     // Forbidden file-name characters are checked before the wider invalid-path
                     // set, so their more specific message wins when both match.
-                    if (Name.IndexOfAny("\\/:*?\"<>|".ToCharArray()) != -1)
+                    else if (Name.IndexOfAny("\\/:*?\"<>|".ToCharArray()) != -1)
                     {
                         result = Resources.ERROR_PROFILE_NAME_INVALID_SYMBOLS + ": \\ / : * ? \" < > | ";
                     }

@@ -677,6 +677,7 @@ namespace SmartSpaceUI.ViewModel
                 this._defaultPartFreedom = value;
                 this.RaisePropertyChanged("DefaultPartFreedom");
                 this.RaisePropertyChanged("IsRotationAngleAvailable");
+                this.RaisePropertyChanged("DefaultPartAngle");
             }
         }
 

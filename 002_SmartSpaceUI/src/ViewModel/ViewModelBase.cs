@@ -12,7 +12,7 @@ namespace SmartSpaceUI.ViewModel
         public void VerifyPropertyName(string propertyName)
         {
             if (TypeDescriptor.GetProperties(this)[propertyName] == null)
-                string.Concat("Invalid property name: ", propertyName);
+                Debug.Fail(string.Concat("Invalid property name: ", propertyName));
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
