@@ -183,7 +183,7 @@ namespace Nordeno.BuildProcessor.ClientTools {
         ///  The <see cref="System.IO.Stream"/> containing driver capabilities document;
         /// </returns>
         public Stream ReadCapabilities() {
-            return ReadOutputItem("Capabilities.xml");
+            return ReadOutputItem(CapabilitiesFileName);
         }
         /// <summary>
         ///  Gets or sets whether to query driver private capabilities.
