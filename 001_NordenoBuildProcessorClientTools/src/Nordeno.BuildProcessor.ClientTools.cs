@@ -8,7 +8,6 @@ using System.IO;
 using Print3d;
 using Nordeno.BuildProcessor.Resources;
 using Nordeno.BuildProcessor.Schemas;
-using OldBPDriverData = Nordeno.BuildProcessor.Schemas.OldBPDriverData;
 namespace Nordeno.BuildProcessor.ClientTools {
     internal static  class CapabilitiesFactory {
         private const string _supportedVersion = KnownDriverCapabilitiesVersion.Schema2016;
@@ -37,7 +36,7 @@ namespace Nordeno.BuildProcessor.ClientTools {
         private static void GenerateCapabilitiesForSchema2016(DriverCapabilities formatData, OldBPDriverData data, List<DriverIssue> driverIssues) {
             if (data.CustomCapabilities != null && data.CustomCapabilities.Length > 0) {
                 List<Capability> capabilityList = new List<Capability>();
-                foreach (Nordeno.BuildProcessor.Schemas.CustomCapability item in data.CustomCapabilities)
+                foreach (CustomCapability item in data.CustomCapabilities)
                     capabilityList.Add(new Capability() {
                         Id = item.Id,
                         Value = item.Value
@@ -319,14 +318,13 @@ namespace Nordeno.BuildProcessor.ClientTools {
         ///  Deserialized object.
         /// </returns>
         public static T LoadObjectFromStream<T>(Stream stream) {
-            using (var sreader = new StreamReader(stream, detectEncodingFromByteOrderMarks: true)) {
-                return LoadObject<T>((TextReader)sreader);
+            using (var streamReader = new StreamReader(stream, detectEncodingFromByteOrderMarks: true)) {
+                return LoadObject<T>(streamReader);
             }
         }
         private static T LoadObject<T>(TextReader reader) {
             XmlSerializer xmlSerializer = new XmlSerializer(typeof(T));
-            object obj = xmlSerializer.Deserialize(reader);
-            return (T)obj;
+            return (T)xmlSerializer.Deserialize(reader);
         }
     }
 }
