@@ -7,16 +7,16 @@ namespace SmartSpaceUI.Utils
     {
         public override DataTemplate SelectTemplate(Object item, DependencyObject container)
         {
-            ContentPresenter the = (ContentPresenter)container;
+            ContentPresenter presenter = (ContentPresenter)container;
             // The selected box's presenter has the ComboBox as its templated parent and gets the
             // header template. Drop-down entries get the item template. FindResource throws if the
             // key is missing.
             String resourceName =
-            (the.TemplatedParent is ComboBox)
+            (presenter.TemplatedParent is ComboBox)
                 ? "ComboBoxProfileHeader"
                 : "ComboBoxProfileItem"
             ;
-            return (DataTemplate)(the.FindResource(resourceName));
+            return (DataTemplate)presenter.FindResource(resourceName);
         }
     }
 }

@@ -193,9 +193,8 @@ namespace SmartSpaceUI.ViewModel
             get {
                 // Visible when any part has a Group, even a group of one part, which the sync
                 // ignores.
-                foreach (object item in Parts) {
-                    PartInfo temp = (PartInfo)item;
-                    if (temp.Group != null) {
+                foreach (PartInfo part in Parts) {
+                    if (part.Group != null) {
                         return Visibility.Visible;
                     }
                 }
